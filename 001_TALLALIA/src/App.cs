@@ -126,16 +126,16 @@ namespace TALLALIA
             Debug.WriteLine("Calculating main window location");
             // A stored 0 means never positioned. For example, a 1920-wide working area and an
             // 800-wide window give Left = 960 - 400 = 560.
-            if ((double)Properties.Settings.Default["MainWindow_Left"] == 0)
+            if ((double)TALLALIA.Properties.Settings.Default["MainWindow_Left"] == 0)
             {
-                Properties.Settings.Default["MainWindow_Left"] = (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width / 2d) -
-                    (((double)Properties.Settings.Default["MainWindow_Width"]) / 2);
+                TALLALIA.Properties.Settings.Default["MainWindow_Left"] = (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width / 2d) -
+                    (((double)TALLALIA.Properties.Settings.Default["MainWindow_Width"]) / 2);
             }
 
-            if ((double)Properties.Settings.Default["MainWindow_Top"] == 0)
+            if ((double)TALLALIA.Properties.Settings.Default["MainWindow_Top"] == 0)
             {
-                Properties.Settings.Default["MainWindow_Top"] = (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height / 2d) -
-                    (((double)Properties.Settings.Default["MainWindow_Height"]) / 2);
+                TALLALIA.Properties.Settings.Default["MainWindow_Top"] = (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height / 2d) -
+                    (((double)TALLALIA.Properties.Settings.Default["MainWindow_Height"]) / 2);
             }
             #endregion
 
@@ -148,13 +148,13 @@ namespace TALLALIA
             Debug.WriteLine("Loadind Font");
             // A size of 0 or an empty font name means the user never chose one, so the defaults
             // are copied in.
-            if ((double)Properties.Settings.Default["UserFontSize"] == 0)
+            if ((double)TALLALIA.Properties.Settings.Default["UserFontSize"] == 0)
             {
-                Properties.Settings.Default["UserFontSize"] = Properties.Settings.Default["DefaultFontSize"];
+                TALLALIA.Properties.Settings.Default["UserFontSize"] = TALLALIA.Properties.Settings.Default["DefaultFontSize"];
             }
-            if (string.IsNullOrEmpty((string)Properties.Settings.Default["UserFont"]))
+            if (string.IsNullOrEmpty((string)TALLALIA.Properties.Settings.Default["UserFont"]))
             {
-                Properties.Settings.Default["UserFont"] = Properties.Settings.Default["DefaultFont"];
+                TALLALIA.Properties.Settings.Default["UserFont"] = TALLALIA.Properties.Settings.Default["DefaultFont"];
             }
             #endregion
         }

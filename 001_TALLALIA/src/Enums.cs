@@ -13,9 +13,4 @@ namespace TALLALIA {
     Backup,
   }
 
-  /// <summary>
-  /// Same shape as EventHandler but a distinct type; plain EventHandler methods need wrapping.
-  /// </summary>
-  public delegate void SearchEventHandler(object sender, EventArgs e);
-
 }
