@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -94,11 +95,15 @@ namespace TALLALIA
         /// </summary>
         public void Add(string name, Script script)
         {
-            var s = GetScriptFromList(name);
-
-            if (s == null)
+            // Locked, so the watcher's thread and LoadScript can't both add the same name.
+            lock (SyncRoot)
             {
-                _scripts.Add(name, script);
+                var s = GetScriptFromList(name);
+
+                if (s == null)
+                {
+                    _scripts.Add(name, script);
+                }
             }
         }
 
@@ -115,7 +120,7 @@ namespace TALLALIA
             var nameup = name.ToUpperInvariant();
             if (!Exists(nameup))
             {
-                _scripts.Add(nameup, script);
+                Add(nameup, script);
             }
 
             return script;
@@ -165,7 +170,7 @@ namespace TALLALIA
                 {
                     File.Delete(fullpath);
                     // The cache entry is removed only when the source file existed.
-                    _scripts.Remove(scriptName);
+                    _scripts.Remove(scriptName.ToUpperInvariant());
                 }
             }
             catch (Exception ex)
@@ -227,7 +232,7 @@ namespace TALLALIA
 
         public bool Exists(string name)
         {
-            if (_scripts.ContainsKey(name)) return true;
+            if (_scripts.ContainsKey(name.ToUpperInvariant())) return true;
             // The name is used as a search pattern, so wildcards in it match. This throws if the
             // Source folder is missing.
             var files = Directory.GetFiles(Path.Combine(ScriptManager.Instance.ScriptPath, "Source"), name);
@@ -300,9 +305,10 @@ namespace TALLALIA
             var now = DateTime.Now;
             // The entry is renamed with a timestamp, so repeated backups of one script stay as
             // separate entries. '/' is replaced because zip names treat it as a folder separator.
-            // The second is joined with '_' so GetBackupList can turn it back into a time; for
-            // example "14:07" plus second 9 becomes "14_07_9".
-            zipEntry.FileName = String.Format("[{0}|{1}_{2}|{3}] {4}.psc", now.ToShortDateString().Replace('/', '_'), now.ToShortTimeString().Replace(':', '_'), now.Second, now.Millisecond, script.ScriptName);
+            // The time is written as 24-hour HH:mm, which reads back in any culture. The second is
+            // joined with '_' so GetBackupList can turn it back into a time; for example "14:07"
+            // plus second 9 becomes "14_07_9".
+            zipEntry.FileName = String.Format("[{0}|{1}_{2}|{3}] {4}.psc", now.ToShortDateString().Replace('/', '_'), now.ToString("HH:mm", CultureInfo.InvariantCulture).Replace(':', '_'), now.Second, now.Millisecond, script.ScriptName);
             zip.Save(_backupOutputArchive);
             zip.Dispose();
         }
@@ -316,7 +322,7 @@ namespace TALLALIA
                 // after the last '|' is added as milliseconds. Dates are parsed in the current
                 // culture, so the archive must be read under the culture that wrote it.
                 backupEntries = (from x in zip.AsEnumerable()
-                                 where x.FileName.EndsWith(script.ScriptName + Settings.Default.PapyrusSourceExtension)
+                                 where x.FileName.EndsWith("] " + script.ScriptName + Settings.Default.PapyrusSourceExtension)
                                  let firstPipe = x.FileName.IndexOf('|')
                                  let lastPipe = x.FileName.LastIndexOf('|')
                                  let dateSegment = x.FileName.Substring(1, firstPipe - 1).Replace('_', '/')
@@ -372,14 +378,15 @@ namespace TALLALIA
 
         /// <summary>
         /// Watcher events arrive on a thread-pool thread, so the dictionary is changed off the UI
-        /// thread. The key is the file name as reported, without its extension.
+        /// thread. The key is the upper-cased file name without its extension, as LoadScript keys
+        /// it.
         /// </summary>
         private void FileSystemWatcherOnDeleted(object sender, FileSystemEventArgs fileSystemEventArgs)
         {
             string name = Path.GetFileNameWithoutExtension(fileSystemEventArgs.Name);
             if (!string.IsNullOrEmpty(name))
             {
-                _scripts.Remove(name);
+                _scripts.Remove(name.ToUpperInvariant());
             }
         }
 
@@ -392,8 +399,8 @@ namespace TALLALIA
             {
                 // A rename is handled as removing the old key and adding a new Script for the new
                 // path.
-                _scripts.Remove(oldName);
-                _scripts.Add(newName, new Script(renamedEventArgs.FullPath));
+                _scripts.Remove(oldName.ToUpperInvariant());
+                Add(newName.ToUpperInvariant(), new Script(renamedEventArgs.FullPath));
             }
         }
 
@@ -402,7 +409,8 @@ namespace TALLALIA
             string name = Path.GetFileNameWithoutExtension(fileSystemEventArgs.Name);
             if (!string.IsNullOrEmpty(name))
             {
-                _scripts.Add(name, new Script(fileSystemEventArgs.FullPath));
+                // Add keeps an entry already there, such as the one CreateNewScript has just made.
+                Add(name.ToUpperInvariant(), new Script(fileSystemEventArgs.FullPath));
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using TALLALIA;
@@ -34,6 +35,9 @@ namespace TALLALIA.Tests
             Directory.CreateDirectory(System.IO.Path.Combine(game, "Data", "Scripts", "Source"));
             Core.Instance.SuggestGamePath(game);
             ScriptManager.Instance.Initialize();
+            // The watcher starts once the first load ends; the live-list tests need it running.
+            var watcher = typeof(ScriptManager).GetField("_fileSystemWatcher", BindingFlags.NonPublic | BindingFlags.Instance);
+            WaitFor(() => watcher.GetValue(ScriptManager.Instance) != null);
             return game;
         }
 

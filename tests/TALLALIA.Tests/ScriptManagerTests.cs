@@ -1,0 +1,104 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace TALLALIA.Tests
+{
+    public class ScriptManagerTests
+    {
+        private static ScriptManager Manager
+        {
+            get
+            {
+                Assert.NotNull(TestGame.Path);
+                return ScriptManager.Instance;
+            }
+        }
+
+        [Fact]
+        public void LoadAllScriptsListsSourceAndDlcFoldersByUpperCasedName()
+        {
+            string baseFile = TestGame.WriteScript("ListedBase", "ScriptName ListedBase");
+            TestGame.WriteScript("ListedDawn", "ScriptName ListedDawn", "Dawnguard");
+            TestGame.WriteScript("ListedHearth", "ScriptName ListedHearth", "Hearthfire");
+            TestGame.WriteScript("ListedBase", "ScriptName ListedBase", "Dawnguard");
+
+            Manager.LoadAllScripts();
+
+            Assert.Contains("LISTEDDAWN", Manager.Scripts.Keys);
+            Assert.Contains("LISTEDHEARTH", Manager.Scripts.Keys);
+            Assert.Equal(baseFile, Manager.Scripts["LISTEDBASE"].FullPath);
+            Assert.True(Manager.Exists("ListedBase"));
+        }
+
+        [Fact]
+        public void WatcherKeepsTheListLiveOnCreateRenameAndDelete()
+        {
+            string created = TestGame.WriteScript("LiveFoo", "ScriptName LiveFoo");
+            Assert.True(TestGame.WaitFor(() => Manager.Scripts.ContainsKey("LIVEFOO")));
+
+            string renamed = Path.Combine(TestGame.Source, "LiveBar.psc");
+            File.Move(created, renamed);
+            Assert.True(TestGame.WaitFor(() => Manager.Scripts.ContainsKey("LIVEBAR") && !Manager.Scripts.ContainsKey("LIVEFOO")));
+
+            File.Delete(renamed);
+            Assert.True(TestGame.WaitFor(() => !Manager.Scripts.ContainsKey("LIVEBAR")));
+            Assert.DoesNotContain(Manager.Scripts.Keys, k => k.StartsWith("LIVE", StringComparison.OrdinalIgnoreCase));
+        }
+
+        [Fact]
+        public void DeleteScriptRemovesSourceCompiledFileAndEntryWhileCleanKeepsTheSource()
+        {
+            string compiledFolder = Path.Combine(TestGame.Path, "Data", "Scripts");
+            string source = TestGame.WriteScript("Doomed", "ScriptName Doomed");
+            File.WriteAllText(Path.Combine(compiledFolder, "Doomed.pex"), "pex");
+            Manager.LoadScript("Doomed");
+
+            Manager.CleanScript("Doomed");
+            Assert.False(File.Exists(Path.Combine(compiledFolder, "Doomed.pex")));
+            Assert.True(File.Exists(source));
+
+            File.WriteAllText(Path.Combine(compiledFolder, "Doomed.pex"), "pex");
+            Manager.DeleteScript("Doomed");
+            Assert.False(File.Exists(source));
+            Assert.False(File.Exists(Path.Combine(compiledFolder, "Doomed.pex")));
+            Assert.False(Manager.Scripts.ContainsKey("DOOMED"));
+        }
+
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("fr-FR")]
+        public void BackupsListWithCommentsAndTimesAndRestore(string culture)
+        {
+            CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                string name = "Saved" + culture.Replace("-", "");
+                string file = TestGame.WriteScript(name, "first");
+                var script = Manager.LoadScript(name);
+                DateTime before = DateTime.Now.AddSeconds(-1);
+
+                Manager.BackupScript(script, "one");
+                Thread.Sleep(20);
+                TestGame.WriteScript(name, "second");
+                Manager.BackupScript(script, "two");
+
+                var backups = Manager.GetBackupList(script).OrderBy(b => b.DateTime).ToArray();
+                Assert.Equal(new[] { "one", "two" }, backups.Select(b => b.Comment));
+                Assert.All(backups, b => Assert.InRange(b.DateTime, before, DateTime.Now.AddSeconds(1)));
+
+                File.WriteAllText(file, "changed");
+                Manager.Restore(backups[0]);
+                Assert.Equal("first", File.ReadAllText(file));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
+        }
+    }
+}
