@@ -33,8 +33,12 @@ namespace TALLALIA.Tests
         {
             string game = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "TALLALIA.Tests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(System.IO.Path.Combine(game, "Data", "Scripts", "Source"));
+            Directory.CreateDirectory(System.IO.Path.Combine(game, "Papyrus Compiler"));
+            File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PapyrusCompiler.exe"),
+                System.IO.Path.Combine(game, "Papyrus Compiler", "PapyrusCompiler.exe"));
             Core.Instance.SuggestGamePath(game);
             ScriptManager.Instance.Initialize();
+            CompilerService.Instance.Initialize();
             // The watcher starts once the first load ends; the live-list tests need it running.
             var watcher = typeof(ScriptManager).GetField("_fileSystemWatcher", BindingFlags.NonPublic | BindingFlags.Instance);
             WaitFor(() => watcher.GetValue(ScriptManager.Instance) != null);
