@@ -179,13 +179,22 @@ namespace TALLALIA
             // created after each connection.
             using (BinaryReader reader = new BinaryReader(server))
             {
-                // Reads one length-prefixed string in the format BinaryWriter.Write(string)
-                // produces.
-                string args = reader.ReadString();
-                Debug.WriteLine("New argument received : " + args);
+                // Reads every length-prefixed string, one per argument, in the format
+                // BinaryWriter.Write(string) produces, until the writer closes the stream.
+                try
+                {
+                    while (true)
+                    {
+                        string args = reader.ReadString();
+                        Debug.WriteLine("New argument received : " + args);
 
-                if (ArgumentsReceived != null)
-                    ArgumentsReceived(this, new StringEventArgs(args));
+                        if (ArgumentsReceived != null)
+                            ArgumentsReceived(this, new StringEventArgs(args));
+                    }
+                }
+                catch (EndOfStreamException)
+                {
+                }
 
                 reader.Close();
             }

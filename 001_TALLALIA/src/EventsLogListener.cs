@@ -8,13 +8,12 @@ namespace TALLALIA
 		#region Constructors
 
 		/// <summary>
-		/// Registers itself with both Trace and Debug, so lines from either source reach
-		/// subscribers.
+		/// Registers itself once with Trace; Debug writes to the same listener collection, so
+		/// lines from either source reach subscribers once.
 		/// </summary>
 		public EventsLogListener()
 		{
 			Trace.Listeners.Add(this);
-			Debug.Listeners.Add(this);
 		}
 
 		#endregion
