@@ -6,10 +6,13 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 using AvalonDock.Layout;
+using ICSharpCode.AvalonEdit.Document;
 using Microsoft.Win32;
+using TALLALIA.Converter;
 using TALLALIA.Model;
 using TALLALIA.Properties;
 
@@ -24,8 +27,10 @@ namespace TALLALIA
     {
         #region Fields
         private readonly ObservableCollection<CompilationError> _errors = new ObservableCollection<CompilationError>();
+        private readonly ImportValidityToColorConverter _importColor = new ImportValidityToColorConverter();
         private readonly PapyrusRefactorer _refactorer = new PapyrusRefactorer();
         private int _browserRefreshPending;
+        private SearchWindow _searchWindow;
         #endregion Fields
 
         #region Constructors
@@ -103,6 +108,42 @@ namespace TALLALIA
                 scriptBrowser.ItemsSource = ScriptManager.Instance.ScriptsOnly.OrderBy(s => s.ScriptName).ToList();
                 scriptBrowser.SelectedItem = selected;
             }));
+        }
+        /// <summary>
+        /// Fills the outline with the active script's states, each holding its functions and
+        /// events, then its imports coloured by whether they exist.
+        /// </summary>
+        private void RefreshOutline()
+        {
+            outline.tree.Items.Clear();
+            Script script = ActiveScript;
+            if (script == null)
+                return;
+            script.Analyze(AnalyzeMode.States, false);
+            script.Analyze(AnalyzeMode.Imports, false);
+
+            foreach (PapyrusState state in script.States)
+            {
+                string header = string.IsNullOrEmpty(state.Name) ? script.ScriptName : (state.Auto ? "Auto State " : "State ") + state.Name;
+                TreeViewItem stateItem = OutlineItem(header, state, state.Description);
+                stateItem.IsExpanded = true;
+                foreach (PapyrusFunction function in state.Functions)
+                    stateItem.Items.Add(OutlineItem(function.Signature, new FunctionContext(function), function.Description));
+                foreach (PapyrusEvent @event in state.Events)
+                    stateItem.Items.Add(OutlineItem(@event.Signature, new EventContext(@event), @event.Description));
+                outline.tree.Items.Add(stateItem);
+            }
+            foreach (string import in script.Imports)
+            {
+                TreeViewItem importItem = OutlineItem("Import " + import, import, null);
+                importItem.SetBinding(ForegroundProperty, new Binding { Source = import, Converter = _importColor });
+                outline.tree.Items.Add(importItem);
+            }
+        }
+
+        private static TreeViewItem OutlineItem(string header, object tag, string description)
+        {
+            return new TreeViewItem { Header = header, Tag = tag, ToolTip = string.IsNullOrEmpty(description) ? null : description };
         }
         #endregion Documents
 
@@ -221,6 +262,96 @@ namespace TALLALIA
         {
             if (ActiveEditor != null)
                 ActiveEditor.Save();
+            RefreshOutline();
+        }
+
+        private void OnExportHtml(object sender, RoutedEventArgs e)
+        {
+            PapyrusEditor editor = ActiveEditor;
+            if (editor == null)
+                return;
+            var dialog = new SaveFileDialog { Filter = "HTML (*.html)|*.html", FileName = Path.GetFileNameWithoutExtension(editor.FilePath) };
+            if (dialog.ShowDialog(this) == true)
+                File.WriteAllText(dialog.FileName, "<!DOCTYPE html>\n<html><head><meta charset=\"utf-8\"><title>" + Path.GetFileName(editor.FilePath) +
+                    "</title></head>\n<body><pre>" + _refactorer.ExportToHtml(editor) + "</pre></body></html>\n");
+        }
+
+        private void OnSearch(object sender, RoutedEventArgs e)
+        {
+            if (_searchWindow == null)
+            {
+                _searchWindow = new SearchWindow { Owner = this };
+                _searchWindow.TextSearched += OnTextSearched;
+            }
+            _searchWindow.Show();
+        }
+
+        /// <summary>
+        /// Selects the next occurrence after the caret, wrapping to the start of the script.
+        /// </summary>
+        private void OnTextSearched(object sender, SearchEventArgs e)
+        {
+            PapyrusEditor editor = ActiveEditor;
+            if (editor == null)
+                return;
+            StringComparison comparison = e.IgnoreCase ? StringComparison.CurrentCultureIgnoreCase : StringComparison.CurrentCulture;
+            int index = editor.Text.IndexOf(e.Text, editor.CaretOffset, comparison);
+            if (index < 0)
+                index = editor.Text.IndexOf(e.Text, comparison);
+            if (index < 0)
+            {
+                Trace.WriteLine("\"" + e.Text + "\" not found");
+                return;
+            }
+            editor.Select(index, e.Text.Length);
+            editor.ScrollToLine(editor.Document.GetLineByOffset(index).LineNumber);
+        }
+
+        private void OnReindent(object sender, RoutedEventArgs e)
+        {
+            if (ActiveEditor != null)
+                ActiveEditor.Text = _refactorer.Reindent(ActiveEditor.Text, Equals(((MenuItem)sender).Tag, "spaces"));
+        }
+
+        /// <summary>
+        /// Replaces each string of the script with its translation, last first so that the
+        /// offsets of those before it hold; a string with no translation stays.
+        /// </summary>
+        private void OnTranslate(object sender, RoutedEventArgs e)
+        {
+            PapyrusEditor editor = ActiveEditor;
+            if (editor == null)
+                return;
+            ITranslator translator = new GoogleTranslateService();
+            foreach (TranslationEntry entry in Enumerable.Reverse(_refactorer.GetAllStrings(editor)))
+            {
+                string translation = translator.Translate(entry.Text);
+                if (translation != null)
+                    editor.Document.Replace(entry.Segment.StartOffset, entry.Segment.Length, translation, OffsetChangeMappingType.RemoveAndInsert);
+            }
+        }
+
+        private void OnActiveContentChanged(object sender, EventArgs e)
+        {
+            RefreshOutline();
+        }
+
+        /// <summary>
+        /// Puts the caret at the state, function or event double-clicked in the outline.
+        /// </summary>
+        private void OnOutlineItemSelected(object sender, EventArgs e)
+        {
+            PapyrusEditor editor = ActiveEditor;
+            var context = sender as PapyrusContext;
+            int? offset = sender is PapyrusState ? ((PapyrusState)sender).StartOffset
+                : context == null ? (int?)null
+                : context.Object is PapyrusFunction ? ((PapyrusFunction)context.Object).StartOffset
+                : ((PapyrusEvent)context.Object).StartOffset;
+            if (editor == null || offset == null)
+                return;
+            editor.CaretOffset = Math.Min(offset.Value, editor.Text.Length);
+            editor.ScrollToLine(editor.Document.GetLineByOffset(editor.CaretOffset).LineNumber);
+            editor.TextArea.Focus();
         }
 
         private void OnExit(object sender, RoutedEventArgs e)

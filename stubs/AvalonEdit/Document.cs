@@ -2,6 +2,7 @@
 // here: written from TALLALIA's calls, with only the members it uses.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ICSharpCode.AvalonEdit.Document
 {
@@ -25,12 +26,15 @@ namespace ICSharpCode.AvalonEdit.Document
     /// <summary>One line of the document, its line break left out.</summary>
     public class DocumentLine : ISegment
     {
-        public DocumentLine(int offset, int length)
+        public DocumentLine(int lineNumber, int offset, int length)
         {
+            LineNumber = lineNumber;
             Offset = offset;
             Length = length;
         }
 
+        /// <summary>The line's number, counted from 1.</summary>
+        public int LineNumber { get; private set; }
         public int Offset { get; private set; }
         public int Length { get; private set; }
         public int EndOffset { get { return Offset + Length; } }
@@ -70,14 +74,19 @@ namespace ICSharpCode.AvalonEdit.Document
                 {
                     if (_text[i] != '\r' && _text[i] != '\n')
                         continue;
-                    lines.Add(new DocumentLine(start, i - start));
+                    lines.Add(new DocumentLine(lines.Count + 1, start, i - start));
                     if (_text[i] == '\r' && i + 1 < _text.Length && _text[i + 1] == '\n')
                         i++;
                     start = i + 1;
                 }
-                lines.Add(new DocumentLine(start, _text.Length - start));
+                lines.Add(new DocumentLine(lines.Count + 1, start, _text.Length - start));
                 return lines;
             }
+        }
+
+        public DocumentLine GetLineByOffset(int offset)
+        {
+            return Lines.First(line => offset <= line.EndOffset);
         }
 
         public string GetText(ISegment segment)

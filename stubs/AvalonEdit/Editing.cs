@@ -1,6 +1,7 @@
 // Stand-in for the AvalonEdit library (ICSharpCode.AvalonEdit.Editing), which NuGet does not serve
 // here: written from TALLALIA's calls, with only the members it uses.
 using System.Windows.Controls;
+using System.Windows.Input;
 using ICSharpCode.AvalonEdit.Document;
 
 namespace ICSharpCode.AvalonEdit.Editing
@@ -27,6 +28,15 @@ namespace ICSharpCode.AvalonEdit.Editing
         public TextDocument Document
         {
             get { return _document; }
+        }
+
+        /// <summary>Raised once typed text has gone into the document.</summary>
+        public event TextCompositionEventHandler TextEntered;
+
+        protected override void OnTextInput(TextCompositionEventArgs e)
+        {
+            base.OnTextInput(e);
+            TextEntered?.Invoke(this, e);
         }
 
         private void Sync(System.Action action)

@@ -34,5 +34,24 @@ namespace ICSharpCode.AvalonEdit
             get { return Document.Text; }
             set { Document.Text = value; }
         }
+
+        /// <summary>The caret, which Select leaves at the end of the selection.</summary>
+        public int CaretOffset
+        {
+            get { return _textArea.SelectionLength > 0 ? _textArea.SelectionStart + _textArea.SelectionLength : _textArea.CaretIndex; }
+            set { _textArea.CaretIndex = value; }
+        }
+
+        public void Select(int start, int length)
+        {
+            _textArea.Focus();
+            _textArea.Select(start, length);
+        }
+
+        /// <summary>Scrolls the line (counted from 1) into view.</summary>
+        public void ScrollToLine(int line)
+        {
+            _textArea.ScrollToLine(line - 1);
+        }
     }
 }
