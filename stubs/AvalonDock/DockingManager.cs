@@ -16,6 +16,7 @@ namespace AvalonDock
     {
         private readonly WrapPanel _tabs = new WrapPanel();
         private LayoutRoot _layout;
+        private LayoutContent _shownContent;
 
         public DockingManager()
         {
@@ -73,6 +74,9 @@ namespace AvalonDock
         {
             foreach (UIElement element in Children.OfType<UIElement>().Where(c => c != _tabs))
                 element.Visibility = _layout.ActiveContent != null && _layout.ActiveContent.Content == element ? Visibility.Visible : Visibility.Collapsed;
+            if (_shownContent == _layout.ActiveContent)
+                return;
+            _shownContent = _layout.ActiveContent;
             ActiveContentChanged?.Invoke(this, EventArgs.Empty);
         }
     }
