@@ -305,10 +305,11 @@ namespace TALLALIA
             var now = DateTime.Now;
             // The entry is renamed with a timestamp, so repeated backups of one script stay as
             // separate entries. '/' is replaced because zip names treat it as a folder separator.
-            // The time is written as 24-hour HH:mm, which reads back in any culture. The second is
-            // joined with '_' so GetBackupList can turn it back into a time; for example "14:07"
-            // plus second 9 becomes "14_07_9".
-            zipEntry.FileName = String.Format("[{0}|{1}_{2}|{3}] {4}.psc", now.ToShortDateString().Replace('/', '_'), now.ToString("HH:mm", CultureInfo.InvariantCulture).Replace(':', '_'), now.Second, now.Millisecond, script.ScriptName);
+            // The date and the 24-hour HH:mm time are written in the invariant culture, so they read
+            // back whatever language the program was switched to. The second is joined with '_' so
+            // GetBackupList can turn it back into a time; for example "14:07" plus second 9 becomes
+            // "14_07_9".
+            zipEntry.FileName = String.Format("[{0}|{1}_{2}|{3}] {4}.psc", now.ToString("d", CultureInfo.InvariantCulture).Replace('/', '_'), now.ToString("HH:mm", CultureInfo.InvariantCulture).Replace(':', '_'), now.Second, now.Millisecond, script.ScriptName);
             zip.Save(_backupOutputArchive);
             zip.Dispose();
         }
@@ -319,8 +320,8 @@ namespace TALLALIA
             using(var zip = ZipFile.Read(_backupOutputArchive))
             {
                 // Parsing reverses the name layout: "14_07_9" becomes "14:07:9", and the part
-                // after the last '|' is added as milliseconds. Dates are parsed in the current
-                // culture, so the archive must be read under the culture that wrote it.
+                // after the last '|' is added as milliseconds. Dates are parsed in the invariant
+                // culture they were written in.
                 backupEntries = (from x in zip.AsEnumerable()
                                  where x.FileName.EndsWith("] " + script.ScriptName + Settings.Default.PapyrusSourceExtension)
                                  let firstPipe = x.FileName.IndexOf('|')
@@ -328,7 +329,7 @@ namespace TALLALIA
                                  let dateSegment = x.FileName.Substring(1, firstPipe - 1).Replace('_', '/')
                                  let timeSegment = x.FileName.Substring(firstPipe + 1, lastPipe - firstPipe - 1).Replace('_', ':')
                                  let milliSeconds = double.Parse(x.FileName.Substring(lastPipe + 1, x.FileName.IndexOf(']') - lastPipe - 1))
-                                 let date = DateTime.Parse(dateSegment + ' ' + timeSegment)
+                                 let date = DateTime.Parse(dateSegment + ' ' + timeSegment, CultureInfo.InvariantCulture)
                                  select new BackupEntry(x.FileName, script.ScriptName, x.Comment, date.AddMilliseconds(milliSeconds))).ToArray();
             }
             return backupEntries;

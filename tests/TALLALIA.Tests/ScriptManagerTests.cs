@@ -69,15 +69,15 @@ namespace TALLALIA.Tests
         }
 
         [Theory]
-        [InlineData("en-US")]
-        [InlineData("fr-FR")]
-        public void BackupsListWithCommentsAndTimesAndRestore(string culture)
+        [InlineData("en-US", "fr-FR")]
+        [InlineData("fr-FR", "en-US")]
+        public void BackupsListWithCommentsAndTimesAndRestore(string backupCulture, string restoreCulture)
         {
             CultureInfo previous = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(backupCulture);
             try
             {
-                string name = "Saved" + culture.Replace("-", "");
+                string name = "Saved" + backupCulture.Replace("-", "");
                 string file = TestGame.WriteScript(name, "first");
                 var script = Manager.LoadScript(name);
                 DateTime before = DateTime.Now.AddSeconds(-1);
@@ -87,6 +87,8 @@ namespace TALLALIA.Tests
                 TestGame.WriteScript(name, "second");
                 Manager.BackupScript(script, "two");
 
+                // The language switch changes the thread's culture between backing up and restoring.
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(restoreCulture);
                 var backups = Manager.GetBackupList(script).OrderBy(b => b.DateTime).ToArray();
                 Assert.Equal(new[] { "one", "two" }, backups.Select(b => b.Comment));
                 Assert.All(backups, b => Assert.InRange(b.DateTime, before, DateTime.Now.AddSeconds(1)));
