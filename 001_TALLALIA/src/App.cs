@@ -215,9 +215,18 @@ namespace TALLALIA
             // in step.
             NamedPipeClientStream pipeClient = new NamedPipeClientStream(".", "BF4C84ED-136F-44F7-8D76-0024EA6F859A", PipeDirection.Out, PipeOptions.Asynchronous, System.Security.Principal.TokenImpersonationLevel.Impersonation);
 
-            // Waits at most 10 ms for the first instance's pipe and throws TimeoutException if no
-            // server is waiting by then.
-            pipeClient.Connect(10);
+            // Waits at most 10 ms for the first instance's pipe. If it isn't taken, the arguments
+            // are lost and this instance still exits, as the running one holds the pipe's name.
+            try
+            {
+                pipeClient.Connect(10);
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine("The running instance did not take the arguments : " + ex.Message);
+                pipeClient.Dispose();
+                return;
+            }
             using (BinaryWriter writer = new BinaryWriter(pipeClient))
             {
                 foreach (string argument in Arguments)

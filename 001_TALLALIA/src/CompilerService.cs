@@ -128,8 +128,18 @@ namespace TALLALIA
 		{
 			var result = (AsyncResult)(ias);
 			var caller = (CompileMethodCaller)(result.AsyncDelegate);
-			// EndInvoke completes the call and rethrows any exception thrown by Compile.
-			RawCompilationResult compilerResult = caller.EndInvoke(result);
+			// EndInvoke completes the call and rethrows any exception thrown by Compile. Thrown on
+			// this pool thread it would end the program, so it goes to the trace instead.
+			RawCompilationResult compilerResult;
+			try
+			{
+				compilerResult = caller.EndInvoke(result);
+			}
+			catch (Exception exception)
+			{
+				Trace.TraceError("Compilation failed ! " + exception.Message);
+				return;
+			}
 
 			this.OnCompilationFinished(new CompilationEventArgs(compilerResult));
 		}
@@ -200,17 +210,19 @@ namespace TALLALIA
 			{
 				compilerProcess.StartInfo = psi;
 				compilerProcess.Start();
+				// Standard output is read meanwhile, so a compiler that fills its pipe before
+				// closing standard error does not wait on it forever.
+				var outputReading = compilerProcess.StandardOutput.ReadToEndAsync();
 
 				// Extract log
 				while(!compilerProcess.StandardError.EndOfStream)
 				{
-					// Standard error is collected line by line as the log. Standard output is read
-					// once standard error ends.
+					// Standard error is collected line by line as the log.
 					compileLog.AppendLine(compilerProcess.StandardError.ReadLine());
 				}
 
 				// Extract output
-				output = compilerProcess.StandardOutput.ReadToEnd();
+				output = outputReading.Result;
 			}
 
 			// Log output

@@ -41,15 +41,19 @@ namespace TALLALIA
 			string json = null;
 			try
 			{
-                WebClient client = new WebClient();
-                client.Headers.Add(HttpRequestHeader.UserAgent, "Mozilla/5.0");
-                client.Headers.Add(HttpRequestHeader.AcceptCharset, "UTF-8");
-				client.Encoding = Encoding.UTF8;
-				json = client.DownloadString(url);
+				using (WebClient client = new WebClient())
+				{
+					client.Headers.Add(HttpRequestHeader.UserAgent, "Mozilla/5.0");
+					client.Headers.Add(HttpRequestHeader.AcceptCharset, "UTF-8");
+					client.Encoding = Encoding.UTF8;
+					json = client.DownloadString(url);
+				}
 			}
 			catch (Exception)
 			{
-				Debugger.Break();
+				// Breaks only under a debugger; without one, Break would stop the program.
+				if (Debugger.IsAttached)
+					Debugger.Break();
 				return null;
 			}
 
@@ -58,7 +62,8 @@ namespace TALLALIA
 			string delimitedString = Regex.Match(json, @"trans"":("".*?""),""", RegexOptions.IgnoreCase).Groups[1].Value;
 			if (string.IsNullOrEmpty(delimitedString))
 			{
-				Debugger.Break();
+				if (Debugger.IsAttached)
+					Debugger.Break();
 				return null;
 			}
 			else

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
 using System.Windows.Forms;
 using TALLALIA.Collections;
 using TALLALIA.Design;
@@ -80,12 +81,12 @@ namespace TALLALIA
         }
 
         /// <summary>
-        /// On a miss, LoadScript stores only the upper-cased name. Any other casing misses here and
-        /// builds a new Script on every call.
+        /// Looks the name up upper-cased, as LoadScript stores it, so any casing finds the kept
+        /// Script.
         /// </summary>
         public Script GetScript(string name)
         {
-            var script = GetScriptFromList(name);
+            var script = GetScriptFromList(name.ToUpperInvariant());
             return script ?? LoadScript(name);
         }
 
@@ -201,6 +202,15 @@ namespace TALLALIA
 
         private void LoadAllScriptsEnd(IAsyncResult ar)
         {
+            // EndInvoke rethrows what the load threw; it is traced, as the list stays partial.
+            try
+            {
+                ((MethodInvoker)((AsyncResult)ar).AsyncDelegate).EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.Message);
+            }
             // The callback only runs after the call ends, so the watcher starts only once the
             // first full load is done.
             if (ar.IsCompleted)
@@ -298,20 +308,20 @@ namespace TALLALIA
         {
             // Opens the existing archive or starts a new one. The archive is saved and released on
             // every call.
-            var zip = File.Exists(_backupOutputArchive) ? ZipFile.Read(_backupOutputArchive) : new ZipFile();
-
-            var zipEntry = zip.AddFile(Path.Combine(ScriptPath, "Source", script.ScriptName + Settings.Default.PapyrusSourceExtension));
-            zipEntry.Comment = comment;
-            var now = DateTime.Now;
-            // The entry is renamed with a timestamp, so repeated backups of one script stay as
-            // separate entries. '/' is replaced because zip names treat it as a folder separator.
-            // The date and the 24-hour HH:mm time are written in the invariant culture, so they read
-            // back whatever language the program was switched to. The second is joined with '_' so
-            // GetBackupList can turn it back into a time; for example "14:07" plus second 9 becomes
-            // "14_07_9".
-            zipEntry.FileName = String.Format("[{0}|{1}_{2}|{3}] {4}.psc", now.ToString("d", CultureInfo.InvariantCulture).Replace('/', '_'), now.ToString("HH:mm", CultureInfo.InvariantCulture).Replace(':', '_'), now.Second, now.Millisecond, script.ScriptName);
-            zip.Save(_backupOutputArchive);
-            zip.Dispose();
+            using (var zip = File.Exists(_backupOutputArchive) ? ZipFile.Read(_backupOutputArchive) : new ZipFile())
+            {
+                var zipEntry = zip.AddFile(Path.Combine(ScriptPath, "Source", script.ScriptName + Settings.Default.PapyrusSourceExtension));
+                zipEntry.Comment = comment;
+                var now = DateTime.Now;
+                // The entry is renamed with a timestamp, so repeated backups of one script stay as
+                // separate entries. '/' is replaced because zip names treat it as a folder separator.
+                // The date and the 24-hour HH:mm time are written in the invariant culture, so they read
+                // back whatever language the program was switched to. The second is joined with '_' so
+                // GetBackupList can turn it back into a time; for example "14:07" plus second 9 becomes
+                // "14_07_9".
+                zipEntry.FileName = String.Format("[{0}|{1}_{2}|{3}] {4}.psc", now.ToString("d", CultureInfo.InvariantCulture).Replace('/', '_'), now.ToString("HH:mm", CultureInfo.InvariantCulture).Replace(':', '_'), now.Second, now.Millisecond, script.ScriptName);
+                zip.Save(_backupOutputArchive);
+            }
         }
 
         public BackupEntry[] GetBackupList(Script script)
@@ -359,7 +369,10 @@ namespace TALLALIA
                     }
                     catch (Exception ex)
                     {
-                        File.Move(extractFilename + ".old", extractFilename);
+                        // The half-written file goes, and the moved-aside source, if any, comes back.
+                        File.Delete(extractFilename);
+                        if (File.Exists(extractFilename + ".old"))
+                            File.Move(extractFilename + ".old", extractFilename);
                         throw ex;
                     }
                 }

@@ -1,5 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using TALLALIA.Properties;
 using Xunit;
 
@@ -64,6 +67,63 @@ namespace TALLALIA.Tests
             Assert.True(finished.WaitOne(30000));
             Assert.Equal("AsyncOne", result.ScriptName);
             Assert.True(File.Exists(Path.Combine(Scripts, "AsyncOne.pex")));
+        }
+
+        /// <summary>
+        /// Runs the compile with another program standing as the compiler, then puts the setting back.
+        /// </summary>
+        private static void WithCompiler(string executable, Action compile)
+        {
+            string previous = Settings.Default.PapyrusCompilerExecutable;
+            Settings.Default["PapyrusCompilerExecutable"] = executable;
+            try
+            {
+                compile();
+            }
+            finally
+            {
+                Settings.Default["PapyrusCompilerExecutable"] = previous;
+            }
+        }
+
+        [Fact]
+        public void CompileReadsAStandardOutputLongerThanThePipeWhileStandardErrorIsOpen()
+        {
+            // The shell stands as a compiler that writes 100000 characters of progress.
+            WithCompiler("/bin/sh", () =>
+            {
+                CompilerService compiler = Compiler;
+                compiler.Arguments = "-c \"yes | head -n 50000\"";
+
+                var compile = Task.Run(() => compiler.Compile("Chatty", false));
+
+                Assert.True(compile.Wait(30000));
+                Assert.Equal(100000, compile.Result.RawMessage.Length);
+            });
+        }
+
+        [Fact]
+        public void CompileAsyncWithoutTheCompilerTracesTheFailureAndTheProgramGoesOn()
+        {
+            var listener = new EventsLogListener();
+            var failed = new ManualResetEvent(false);
+            listener.TraceMessageEmited += (s, e) =>
+            {
+                if (((StringEventArgs)e).Value.StartsWith("Compilation failed !"))
+                    failed.Set();
+            };
+            try
+            {
+                WithCompiler("Missing.exe", () =>
+                {
+                    Compiler.CompileAsync("GoodOne");
+                    Assert.True(failed.WaitOne(30000));
+                });
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
+            }
         }
 
         [Fact]

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Ionic.Zip;
+using TALLALIA.Collections;
+using TALLALIA.Model;
 using Xunit;
 
 namespace TALLALIA.Tests
@@ -32,6 +36,7 @@ namespace TALLALIA.Tests
             Assert.Contains("LISTEDHEARTH", Manager.Scripts.Keys);
             Assert.Equal(baseFile, Manager.Scripts["LISTEDBASE"].FullPath);
             Assert.True(Manager.Exists("ListedBase"));
+            Assert.Same(Manager.Scripts["LISTEDBASE"], Manager.GetScript("ListedBase"));
         }
 
         [Fact]
@@ -62,7 +67,12 @@ namespace TALLALIA.Tests
             Assert.True(File.Exists(source));
 
             File.WriteAllText(Path.Combine(compiledFolder, "Doomed.pex"), "pex");
+            var changes = new List<string>();
+            MapChangedEventHandler<string, Script> recordChange = (s, e) => changes.Add(e.CollectionChange + " " + e.Key);
+            Manager.Scripts.MapChanged += recordChange;
             Manager.DeleteScript("Doomed");
+            Manager.Scripts.MapChanged -= recordChange;
+            Assert.Contains("ItemRemoved DOOMED", changes);
             Assert.False(File.Exists(source));
             Assert.False(File.Exists(Path.Combine(compiledFolder, "Doomed.pex")));
             Assert.False(Manager.Scripts.ContainsKey("DOOMED"));
@@ -80,6 +90,9 @@ namespace TALLALIA.Tests
                 string name = "Saved" + backupCulture.Replace("-", "");
                 string file = TestGame.WriteScript(name, "first");
                 var script = Manager.LoadScript(name);
+                // A script whose name ends with this one's: its backups are not this one's.
+                TestGame.WriteScript("My" + name, "other");
+                Manager.BackupScript(Manager.LoadScript("My" + name), "other");
                 DateTime before = DateTime.Now.AddSeconds(-1);
 
                 Manager.BackupScript(script, "one");
@@ -101,6 +114,32 @@ namespace TALLALIA.Tests
             {
                 Thread.CurrentThread.CurrentCulture = previous;
             }
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void RestoreThatFailsPutsTheSourceBackAndThrowsItsOwnError(bool sourceExists)
+        {
+            string name = "Locked" + sourceExists;
+            string file = Path.Combine(TestGame.Source, name + ".psc");
+            if (sourceExists)
+                File.WriteAllText(file, "current");
+            string archive = Path.Combine(TestGame.Source, "TALLALIA_Backup.zip");
+            string entry = "[01_02_2026|10_00_0|0] " + name + ".psc";
+            using (var zip = File.Exists(archive) ? ZipFile.Read(archive) : new ZipFile())
+            {
+                // An entry that can't be extracted without its password.
+                zip.Password = "unknown";
+                zip.AddEntry(entry, "backed up");
+                zip.Save(archive);
+            }
+
+            Assert.Throws<BadPasswordException>(() => Manager.Restore(new BackupEntry(entry, name, "", DateTime.Now)));
+            Assert.Equal(sourceExists, File.Exists(file));
+            if (sourceExists)
+                Assert.Equal("current", File.ReadAllText(file));
+            Assert.False(File.Exists(file + ".old"));
         }
     }
 }

@@ -21,12 +21,12 @@ namespace TALLALIA.Collections
             this._collectionChange = change;
         }
 
-        private CollectionChange CollectionChange
+        public CollectionChange CollectionChange
         {
             get { return _collectionChange; }
         }
 
-        private K Key
+        public K Key
         {
             get { return _key; }
         }

@@ -10,9 +10,10 @@ namespace TALLALIA.Helpers
     {
         /// <summary>
         ///     Work only when no arguments are given to the delegate.
-        ///     Clears the event from all subscribed handlers
+        ///     Clears the event from all subscribed handlers. A delegate can't change, so the
+        ///     caller's variable is given by ref and left without handlers.
         /// </summary>
-        public static void ClearEvents(Delegate item)
+        public static void ClearEvents(ref Delegate item)
         {
             // If object have no event => do nothing.
             if (item == null)
@@ -23,7 +24,7 @@ namespace TALLALIA.Helpers
             foreach (var existingHandler in existingHandlers)
             {
                 // Remove the existing handler
-                Delegate.RemoveAll(item, existingHandler);
+                item = Delegate.RemoveAll(item, existingHandler);
             }
         }
 
@@ -33,15 +34,16 @@ namespace TALLALIA.Helpers
         /// </summary>
         public static void ClearEvents(params Delegate[] items)
         {
-            // Null entries are skipped by the single-delegate overload.
-            foreach (var item in items)
+            // Null entries are skipped by the single-delegate overload, which clears each entry.
+            for (int i = 0; i < items.Length; i++)
             {
-                ClearEvents(item);
+                ClearEvents(ref items[i]);
             }
         }
 
         /// <summary>
-        /// Takes objects and looks up their public events by reflection on the runtime type.
+        /// Takes objects and looks up their public events by reflection on the runtime type, then
+        /// empties the field that holds each event's handlers.
         /// </summary>
         public static void ClearEvents(params object[] items)
         {
@@ -51,7 +53,12 @@ namespace TALLALIA.Helpers
                 // Get all events of current object
                 var events = item.GetType().GetEvents();
 
-                ClearEvents(events);
+                foreach (var eventInfo in events)
+                {
+                    var field = eventInfo.DeclaringType.GetField(eventInfo.Name, BindingFlags.Instance | BindingFlags.NonPublic);
+                    if (field != null)
+                        field.SetValue(item, null);
+                }
             }
         }
     }

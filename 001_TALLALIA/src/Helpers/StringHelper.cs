@@ -24,7 +24,7 @@ namespace TALLALIA.Helpers
 				if (char.IsWhiteSpace(c))
 					builder.Append(c);
 				i++;
-			} while(char.IsWhiteSpace(c) && i < input.Length - 1);
+			} while(char.IsWhiteSpace(c) && i < input.Length);
 
 			return builder.ToString();
 		}
@@ -55,8 +55,8 @@ namespace TALLALIA.Helpers
 			}
 			else
 			{
-                // E.g. "a ; b" gives statement "a " and comment " b". The ';' itself is dropped.
-                string[] values = input.Split(';');
+                // E.g. "a ; b ; c" gives statement "a " and comment " b ; c". The first ';' itself is dropped.
+                string[] values = input.Split(new[] { ';' }, 2);
                 statement = values[0];
                 comment = values[1];
 				return true;
