@@ -42,7 +42,7 @@ namespace TALLALIA
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		public void evt_CompilerErrorEventHandlerTypetHandler( object sender, EventArgs e )
+		public void evt_CompilerErrorEventHandlerTypeHandler( object sender, EventArgs e )
 		{
 		}
 

@@ -84,7 +84,7 @@ namespace TALLALIA
 
         public List<TranslationEntry> GetAllStrings(PapyrusEditor editor)
         {
-            var tranlationEntries = new List<TranslationEntry>();
+            var translationEntries = new List<TranslationEntry>();
 
             foreach (var line in editor.Document.Lines)
             {
@@ -96,22 +96,22 @@ namespace TALLALIA
 
                 // This counts quote characters, not pairs. Lines with an odd count are skipped
                 // because their quotes cannot be paired.
-                var quotePairs = text.Count(x => x == '\"');
-                if (quotePairs == 0 || (quotePairs % 2) != 0)
+                var quoteCount = text.Count(x => x == '\"');
+                if (quoteCount == 0 || (quoteCount % 2) != 0)
                     continue;
 
                 // The line holds at least one quote, so the trimmed text is never empty here. Only
                 // lines starting with ';' are skipped; a trailing comment after code is still
                 // scanned.
-                var comment = text.TrimStart();
-                if (comment[0] == ';')
+                var trimmedText = text.TrimStart();
+                if (trimmedText[0] == ';')
                     continue;
 
                 var startOffset = 0;
                 
                 // Quotes are paired left to right: `x = "a" + "b"` has four quotes, so two
                 // entries.
-                for (int pair = 0; pair < quotePairs / 2; pair++)
+                for (int pair = 0; pair < quoteCount / 2; pair++)
                 {
                     // startOffset moves just past the opening quote; endOffset is the closing
                     // quote.
@@ -120,10 +120,10 @@ namespace TALLALIA
 
                     // The editor's parent must expose Layout.ActiveContent as a LayoutDocument.
                     // Its title labels every entry, and a null result throws on .Title.
-                    var docName = ((dynamic)editor.Parent).Layout.ActiveContent as LayoutDocument;
+                    var document = ((dynamic)editor.Parent).Layout.ActiveContent as LayoutDocument;
                     // The segment covers only the text between the quotes. For a line at offset
                     // 100 holding `s = "ab"`, it starts at 105 with length 2.
-                    tranlationEntries.Add(new TranslationEntry(editor, docName.Title, new TextSegment()
+                    translationEntries.Add(new TranslationEntry(editor, document.Title, new TextSegment()
                     {
                         StartOffset = line.Offset + startOffset,
                         Length = line.Offset + endOffset - (line.Offset + startOffset)
@@ -135,7 +135,7 @@ namespace TALLALIA
                 }
             } // end loop
 
-            return tranlationEntries;
+            return translationEntries;
         } // end function
 
         /// <summary>
