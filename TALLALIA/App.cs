@@ -98,12 +98,12 @@ namespace TALLALIA
                 // forwarded arguments.
                 Shutdown();
             }
-            catch (UnauthorizedAccessException ex1)
+            catch (UnauthorizedAccessException)
             {
                 Debug.WriteLine("Not enough permission to run this application !");
                 Shutdown();
             }
-            catch (Exception ex2)
+            catch (Exception)
             {
                 Debug.WriteLine("No instance found, application can start !");
 

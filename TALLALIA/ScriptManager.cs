@@ -152,9 +152,7 @@ namespace TALLALIA
                 _scripts.Remove(s);
             }
 
-            var script = LoadScript(scriptName);
-            
-            return script;
+            return LoadScript(scriptName);
         }
 
 
